@@ -16,6 +16,10 @@ public class Scene {
 			Engine.Step(seconds);
 	}
 
+	protected static void Near(Vector3 expected, Vector3 actual) {
+		Assert.True(Vector3.Distance(expected, actual) < 0.001f, $"expected ({expected.x}, {expected.y}, {expected.z}), was ({actual.x}, {actual.y}, {actual.z})");
+	}
+
 	// What the frames write to the console.
 	protected static string Output(Action play) {
 		TextWriter old = Console.Out;

@@ -12,6 +12,15 @@ namespace UnityEngine {
 		// Objects in the scene that are active, with all their parents.
 		internal static List<GameObject> Active() { return scene.FindAll(g => g.activeInHierarchy); }
 
+		static List<MonoBehaviour> Behaviours() {
+			var list = new List<MonoBehaviour>();
+			foreach (GameObject g in Active())
+				foreach (Component c in g.components)
+					if (c is MonoBehaviour m)
+						list.Add(m);
+			return list;
+		}
+
 		internal static bool Call(Component c, string name, object value) {
 			MethodInfo m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m != null)
@@ -25,17 +34,17 @@ namespace UnityEngine {
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			var behaviours = new List<MonoBehaviour>();
-			foreach (GameObject g in Active())
-				foreach (Component c in g.components)
-					if (c is MonoBehaviour m)
-						behaviours.Add(m);
-			foreach (MonoBehaviour m in behaviours)
-				if (!m.started && m.gameObject.activeInHierarchy) {
-					m.started = true;
-					Call(m, "Start", null);
-				}
-			foreach (MonoBehaviour m in behaviours)
+			// What Start creates starts in this frame too; what Update creates, in the next.
+			List<MonoBehaviour> waiting;
+			do {
+				waiting = Behaviours().FindAll(m => !m.started);
+				foreach (MonoBehaviour m in waiting)
+					if (m.gameObject.activeInHierarchy) {
+						m.started = true;
+						Call(m, "Start", null);
+					}
+			} while (waiting.Count > 0);
+			foreach (MonoBehaviour m in Behaviours())
 				if (m.started && m.gameObject.activeInHierarchy)
 					Call(m, "Update", null);
 
