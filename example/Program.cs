@@ -98,14 +98,14 @@ public static class Program {
 
 		// Turn toward the nearest survivor and walk up to it.
 		OxygenCharacter target = null;
-		foreach (OxygenCharacter c in UnityEngine.Object.FindObjectsOfType(typeof(OxygenCharacter)))
-			if (target == null || Distance(c) < Distance(target))
+		foreach(OxygenCharacter c in UnityEngine.Object.FindObjectsOfType(typeof(OxygenCharacter)))
+			if(target == null || Distance(c) < Distance(target))
 				target = c;
 		Vector3 way = target.transform.position - player.transform.position;
 		player.transform.rotation = Quaternion.Euler(0, (float)(Math.Atan2(way.x, way.z) * 180 / Math.PI), 0);
 		Console.WriteLine("Walking to the nearest survivor, {0:0.0} m away", Distance(target));
 		Input.Press(KeyCode.W);
-		while (Distance(target) > 2) {
+		while(Distance(target) > 2) {
 			player.GetComponent<CharacterController>().Move(player.transform.forward * (5 * Frame));
 			Play(Frame);
 		}
@@ -115,7 +115,7 @@ public static class Program {
 		Hold(KeyCode.G, "Giving oxygen back", 1, target);
 
 		Console.WriteLine("Waiting for the countdown");
-		while (end.txtDisplay.text == "")
+		while(end.txtDisplay.text == "")
 			Play(Frame);
 		Console.WriteLine(end.txtDisplay.text);
 	}
@@ -124,9 +124,9 @@ public static class Program {
 
 	// Runs frames, printing the HUD every three seconds.
 	static void Play(float seconds) {
-		for (float t = 0; t < seconds; t += Frame) {
+		for(float t = 0; t < seconds; t += Frame) {
 			Engine.Step(Frame);
-			if (frames++ % 90 == 0)
+			if(frames++ % 90 == 0)
 				Console.WriteLine("[{0,4:0}s] oxygen {1}  signal {2}  timer {3}{4}", Time.time, oxygenText.text, signalText.text, timerText.text, warning.active ? "  WARNING" : "");
 		}
 	}

@@ -35,8 +35,8 @@ namespace UnityEngine {
 		// The first active camera tagged "MainCamera".
 		public static Camera mainCamera {
 			get {
-				foreach (Camera c in FindObjectsOfType(typeof(Camera)))
-					if (c.tag == "MainCamera")
+				foreach(Camera c in FindObjectsOfType(typeof(Camera)))
+					if(c.tag == "MainCamera")
 						return c;
 				return null;
 			}

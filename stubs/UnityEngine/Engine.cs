@@ -14,16 +14,16 @@ namespace UnityEngine {
 
 		static List<MonoBehaviour> Behaviours() {
 			var list = new List<MonoBehaviour>();
-			foreach (GameObject g in Active())
-				foreach (Component c in g.components)
-					if (c is MonoBehaviour m)
+			foreach(GameObject g in Active())
+				foreach(Component c in g.components)
+					if(c is MonoBehaviour m)
 						list.Add(m);
 			return list;
 		}
 
 		internal static bool Call(Component c, string name, object value) {
 			MethodInfo m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null)
+			if(m != null)
 				m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
 			return m != null;
 		}
@@ -38,31 +38,31 @@ namespace UnityEngine {
 			List<MonoBehaviour> waiting;
 			do {
 				waiting = Behaviours().FindAll(m => !m.started);
-				foreach (MonoBehaviour m in waiting)
-					if (m.gameObject.activeInHierarchy) {
+				foreach(MonoBehaviour m in waiting)
+					if(m.gameObject.activeInHierarchy) {
 						m.started = true;
 						Call(m, "Start", null);
 					}
-			} while (waiting.Count > 0);
-			foreach (MonoBehaviour m in Behaviours())
-				if (m.started && m.gameObject.activeInHierarchy)
+			} while(waiting.Count > 0);
+			foreach(MonoBehaviour m in Behaviours())
+				if(m.started && m.gameObject.activeInHierarchy)
 					Call(m, "Update", null);
 
 			var now = new HashSet<(Collider, Collider)>();
 			List<Collider> colliders = Physics.Colliders();
-			foreach (Collider a in colliders)
-				foreach (Collider b in colliders)
-					if ((a.isTrigger || b.isTrigger) && Physics.Overlap(a, b) && now.Add((a, b)) && !touching.Contains((a, b)))
+			foreach(Collider a in colliders)
+				foreach(Collider b in colliders)
+					if((a.isTrigger || b.isTrigger) && Physics.Overlap(a, b) && now.Add((a, b)) && !touching.Contains((a, b)))
 						a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
 			touching = now;
 
-			foreach (GameObject g in Active()) {
+			foreach(GameObject g in Active()) {
 				Rigidbody body = g.GetComponent<Rigidbody>();
-				if (body != null)
+				if(body != null)
 					g.transform.position = g.transform.position + body.velocity * Time.deltaTime;
 			}
 
-			foreach (GameObject g in doomed) {
+			foreach(GameObject g in doomed) {
 				g.transform.Attach(null);
 				Remove(g, true);
 			}
@@ -72,9 +72,9 @@ namespace UnityEngine {
 
 		static void Remove(GameObject g, bool destroy) {
 			scene.Remove(g);
-			foreach (Transform t in g.transform)
+			foreach(Transform t in g.transform)
 				Remove(t.gameObject, destroy);
-			if (destroy) {
+			if(destroy) {
 				g.destroyed = true;
 				g.components.ForEach(c => c.destroyed = true);
 			}

@@ -21,8 +21,8 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			var map = new Dictionary<object, object>();
 			GameObject copy = ((GameObject)original).Copy(map, null);
-			foreach (object o in map.Values)
-				if (o is Component c)
+			foreach(object o in map.Values)
+				if(o is Component c)
 					c.Remap(map);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
@@ -34,7 +34,7 @@ namespace UnityEngine {
 
 		public static Object[] FindObjectsOfType(Type type) {
 			var found = new List<Object>();
-			foreach (GameObject g in Engine.Active())
+			foreach(GameObject g in Engine.Active())
 				found.AddRange(g.components.FindAll(type.IsInstanceOfType));
 			var list = (Object[])Array.CreateInstance(type, found.Count);
 			found.CopyTo(list);
@@ -71,14 +71,14 @@ namespace UnityEngine {
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
 
 		Component AddComponent(Type type) {
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.type) == null)
+			foreach(RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if(GetComponent(r.type) == null)
 					AddComponent(r.type);
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			// Public strings and arrays start empty, as the editor serialises them.
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (f.GetValue(c) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray))
+			foreach(FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if(f.GetValue(c) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray))
 					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : "");
 			components.Add(c);
 			return c;
@@ -89,8 +89,8 @@ namespace UnityEngine {
 
 		public T GetComponentInChildren<T>() where T : Component {
 			T c = GetComponent<T>();
-			foreach (Transform t in transform)
-				if (c == null)
+			foreach(Transform t in transform)
+				if(c == null)
 					c = t.gameObject.GetComponentInChildren<T>();
 			return c;
 		}
@@ -99,9 +99,9 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;
-			foreach (Component c in components.ToArray())
+			foreach(Component c in components.ToArray())
 				received |= c is MonoBehaviour && Engine.Call(c, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if(!received && options == SendMessageOptions.RequireReceiver)
 				Console.WriteLine("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -113,13 +113,13 @@ namespace UnityEngine {
 			copy.transform.Attach(parent);
 			map[this] = copy;
 			map[transform] = copy.transform;
-			foreach (Component c in components)
-				if (!(c is Transform)) {
+			foreach(Component c in components)
+				if(!(c is Transform)) {
 					Component k = c.Copy();
 					copy.components.Add(k);
 					map[c] = k;
 				}
-			foreach (Transform t in transform)
+			foreach(Transform t in transform)
 				t.gameObject.Copy(map, copy.transform);
 			return copy;
 		}
@@ -136,25 +136,25 @@ namespace UnityEngine {
 
 		internal Component Copy() {
 			var c = (Component)MemberwiseClone();
-			if (c is MonoBehaviour m)
+			if(c is MonoBehaviour m)
 				m.started = false;
 			return c;
 		}
 
 		internal void Remap(Dictionary<object, object> map) {
-			if (this is Transform)
+			if(this is Transform)
 				return;
-			for (Type t = GetType(); t != typeof(Object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+			for(Type t = GetType(); t != typeof(Object); t = t.BaseType)
+				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					object v = f.GetValue(this), o;
-					if (v is Object[] a) {
+					if(v is Object[] a) {
 						a = (Object[])a.Clone();
-						for (int i = 0; i < a.Length; i++)
-							if (!ReferenceEquals(a[i], null) && map.TryGetValue(a[i], out o))
+						for(int i = 0; i < a.Length; i++)
+							if(!ReferenceEquals(a[i], null) && map.TryGetValue(a[i], out o))
 								a[i] = (Object)o;
 						f.SetValue(this, a);
 					}
-					else if (v != null && map.TryGetValue(v, out o))
+					else if(v != null && map.TryGetValue(v, out o))
 						f.SetValue(this, o);
 				}
 		}
@@ -197,10 +197,10 @@ namespace UnityEngine {
 		}
 
 		internal void Attach(Transform parent) {
-			if (up != null)
+			if(up != null)
 				up.children.Remove(this);
 			up = parent;
-			if (parent != null)
+			if(parent != null)
 				parent.children.Add(this);
 		}
 

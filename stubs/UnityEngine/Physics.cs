@@ -14,8 +14,8 @@ namespace UnityEngine {
 		// Moves, then reports each solid collider that it now overlaps.
 		public void Move(Vector3 motion) {
 			transform.position = transform.position + motion;
-			foreach (Collider c in Physics.Colliders())
-				if (!c.isTrigger && Physics.Overlap(this, c) && !Physics.ignored.Contains((this, c)))
+			foreach(Collider c in Physics.Colliders())
+				if(!c.isTrigger && Physics.Overlap(this, c) && !Physics.ignored.Contains((this, c)))
 					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { gameObject = c.gameObject, collider = c }, SendMessageOptions.DontRequireReceiver);
 		}
 	}
@@ -56,9 +56,9 @@ namespace UnityEngine {
 
 		internal static List<Collider> Colliders() {
 			var list = new List<Collider>();
-			foreach (GameObject g in Engine.Active())
-				foreach (Component c in g.components)
-					if (c is Collider k)
+			foreach(GameObject g in Engine.Active())
+				foreach(Component c in g.components)
+					if(c is Collider k)
 						list.Add(k);
 			return list;
 		}
@@ -75,18 +75,18 @@ namespace UnityEngine {
 		// holds the origin is not hit.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) {
 			hitInfo = new RaycastHit();
-			foreach (Collider c in Colliders()) {
+			foreach(Collider c in Colliders()) {
 				Vector3 toCentre = c.transform.position - ray.origin;
 				float along = Vector3.Dot(toCentre, ray.direction), r2 = c.radius * c.radius;
 				float miss = Vector3.Dot(toCentre, toCentre) - along * along;
-				if ((layerMask & 1 << c.gameObject.layer) == 0 || Vector3.Dot(toCentre, toCentre) <= r2 || miss > r2)
+				if((layerMask & 1 << c.gameObject.layer) == 0 || Vector3.Dot(toCentre, toCentre) <= r2 || miss > r2)
 					continue;
 				float t = along - (float)Math.Sqrt(r2 - miss);
-				if (t < 0 || t > distance)
+				if(t < 0 || t > distance)
 					continue;
 				distance = t;
 				hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
-				for (Transform b = c.transform; b != null && hitInfo.rigidbody == null; b = b.parent)
+				for(Transform b = c.transform; b != null && hitInfo.rigidbody == null; b = b.parent)
 					hitInfo.rigidbody = b.GetComponent<Rigidbody>();
 			}
 			return hitInfo.collider != null;
