@@ -12,12 +12,13 @@ namespace UnityEngine {
 		// Objects in the scene that are active, with all their parents.
 		internal static List<GameObject> Active() { return scene.FindAll(g => g.activeInHierarchy); }
 
-		static List<MonoBehaviour> Behaviours() {
-			var list = new List<MonoBehaviour>();
+		// The components of type T on active objects.
+		internal static List<T> All<T>() where T : Component {
+			var list = new List<T>();
 			foreach(GameObject g in Active())
 				foreach(Component c in g.components)
-					if(c is MonoBehaviour m)
-						list.Add(m);
+					if(c is T k)
+						list.Add(k);
 			return list;
 		}
 
@@ -37,19 +38,19 @@ namespace UnityEngine {
 			// What Start creates starts in this frame too; what Update creates, in the next.
 			List<MonoBehaviour> waiting;
 			do {
-				waiting = Behaviours().FindAll(m => !m.started);
+				waiting = All<MonoBehaviour>().FindAll(m => !m.started);
 				foreach(MonoBehaviour m in waiting)
 					if(m.gameObject.activeInHierarchy) {
 						m.started = true;
 						Call(m, "Start", null);
 					}
 			} while(waiting.Count > 0);
-			foreach(MonoBehaviour m in Behaviours())
+			foreach(MonoBehaviour m in All<MonoBehaviour>())
 				if(m.started && m.gameObject.activeInHierarchy)
 					Call(m, "Update", null);
 
 			var now = new HashSet<(Collider, Collider)>();
-			List<Collider> colliders = Physics.Colliders();
+			List<Collider> colliders = All<Collider>();
 			foreach(Collider a in colliders)
 				foreach(Collider b in colliders)
 					if((a.isTrigger || b.isTrigger) && Physics.Overlap(a, b) && now.Add((a, b)) && !touching.Contains((a, b)))

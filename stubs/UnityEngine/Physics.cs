@@ -14,7 +14,7 @@ namespace UnityEngine {
 		// Moves, then reports each solid collider that it now overlaps.
 		public void Move(Vector3 motion) {
 			transform.position = transform.position + motion;
-			foreach(Collider c in Physics.Colliders())
+			foreach(Collider c in Engine.All<Collider>())
 				if(!c.isTrigger && Physics.Overlap(this, c) && !Physics.ignored.Contains((this, c)))
 					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { gameObject = c.gameObject, collider = c }, SendMessageOptions.DontRequireReceiver);
 		}
@@ -54,15 +54,6 @@ namespace UnityEngine {
 			ignored.Add((collider2, collider1));
 		}
 
-		internal static List<Collider> Colliders() {
-			var list = new List<Collider>();
-			foreach(GameObject g in Engine.Active())
-				foreach(Component c in g.components)
-					if(c is Collider k)
-						list.Add(k);
-			return list;
-		}
-
 		internal static bool Overlap(Collider a, Collider b) {
 			return a.gameObject != b.gameObject && Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius;
 		}
@@ -75,7 +66,7 @@ namespace UnityEngine {
 		// holds the origin is not hit.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) {
 			hitInfo = new RaycastHit();
-			foreach(Collider c in Colliders()) {
+			foreach(Collider c in Engine.All<Collider>()) {
 				Vector3 toCentre = c.transform.position - ray.origin;
 				float along = Vector3.Dot(toCentre, ray.direction), r2 = c.radius * c.radius;
 				float miss = Vector3.Dot(toCentre, toCentre) - along * along;
