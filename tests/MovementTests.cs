@@ -82,6 +82,9 @@ public class MovementTests : Scene {
 		body.velocity = new Vector3(2, 0, -1);
 		Run(2, 0.5f);
 		Near(new Vector3(2, 0, -1), body.transform.position);
+		body.moving = false;
+		Run(1);
+		Near(new Vector3(2, 0, -1), body.transform.position);
 	}
 
 	static GravGun Aimed(out Shot ship) {

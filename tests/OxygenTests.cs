@@ -199,7 +199,13 @@ public class OxygenTests : Scene {
 
 	[Fact]
 	public void HomingDeviceSkipsInactiveBeacons() {
-		Assert.Equal("2.5", Homing(5, false).signalDisplay.text);
+		HomingDevice homing = Homing(5, false);
+		Assert.Equal("2.5", homing.signalDisplay.text);
+		foreach(SignalBeacon beacon in GameObject.FindObjectsOfType(typeof(SignalBeacon)))
+			beacon.active = false;
+		Run(1);
+		Assert.Equal(".0", homing.signalDisplay.text);
+		Assert.Equal(0, homing.signalBar.localScale.x);
 	}
 
 	[Fact]
@@ -250,6 +256,7 @@ public class OxygenTests : Scene {
 
 	static Object[] Spawned(string position) {
 		OxygenRandomSpawner spawner = Make<OxygenRandomSpawner>();
+		spawner.transform.position = new Vector3(0, 3, 0);
 		spawner.tankPrefab = Engine.Prefab(Make<Renderer>("tank").gameObject);
 		spawner.personPrefab = Engine.Prefab(Make<OxygenCharacter>("person").gameObject);
 		spawner.minTankCount = spawner.maxTankCount = 2;
@@ -275,6 +282,7 @@ public class OxygenTests : Scene {
 			Assert.Contains(person.sex + " " + person.name, new[] { "M Adam Lee", "F Eve Lee" });
 			Assert.Equal("20 Inmate Theft", person.age + " " + person.position + " " + person.crime);
 			Assert.InRange(person.transform.position.x, -5, 5);
+			Assert.Equal(3, person.transform.position.y);
 			Assert.InRange(person.transform.position.z, -5, 5);
 		}
 	}

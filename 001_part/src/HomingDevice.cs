@@ -41,6 +41,10 @@ public class HomingDevice : MonoBehaviour {
 			// times beepScaleFactor over distance, e.g. 100 * 0.5 * (0.5 / 10) = 2.5.
 			signalBar.localScale = new Vector3(signalBarMaxScale * (upScale / closestBeacon.pingStrengthMax) * (beepScaleFactor / distance2Closest), signalBarScale.y, signalBarScale.z);
 		}
+		else if(signalBar != null)
+		{
+			signalBar.localScale = new Vector3(0.0f, signalBarScale.y, signalBarScale.z);
+		}
 	}
 
 	// retrieves the calculated ping strength
@@ -60,6 +64,10 @@ public class HomingDevice : MonoBehaviour {
 			// Strength falls off inversely with distance, e.g. maximum 50 at distance 10 gives 5.
 			pingStrength = closestBeacon.pingStrengthMax / distance2Closest;
 		}
+		else
+		{
+			pingStrength = 0.0f;
+		}
 	}
 
 	// essentially a wrapper on what should otherwise be a many line process
@@ -77,6 +85,8 @@ public class HomingDevice : MonoBehaviour {
 
 		// Starting bound; beacons farther than this are never picked.
 		float distance = 1000000;
+		closestBeacon = null;
+		distance2Closest = 0.0f;
 
 		// Iterate through list of beacons and grab the closest one
 		foreach(SignalBeacon qscd in beaconList)

@@ -212,7 +212,7 @@ public class OxygenPlayerChar : MonoBehaviour {
 		foreach(Transform t in root)
 		{
 			t.gameObject.SetActive(false);
-			ActivateChildren(t);
+			DeactivateChildren(t);
 		}
 	}
 

@@ -41,9 +41,7 @@ public class OxygenRandomSpawner : MonoBehaviour {
 		
 		if(tankPrefab!=null){
 		for(tankSpawn=0;tankSpawn<tankCount;tankSpawn++){
-			// The spawner's own y is added again to its position, so spawns sit at twice its
-			// height, not at it.
-			spawnPos = transform.position + new Vector3(Random.Range(-xSpread/2f, xSpread/2f), transform.position.y, Random.Range(-ySpread/2f, ySpread/2f));
+			spawnPos = transform.position + new Vector3(Random.Range(-xSpread/2f, xSpread/2f), 0f, Random.Range(-ySpread/2f, ySpread/2f));
 			tankObj = Instantiate(tankPrefab, spawnPos, transform.rotation)as GameObject;
 			}
 		}
@@ -54,7 +52,7 @@ public class OxygenRandomSpawner : MonoBehaviour {
 		if(personPrefab!=null){
             for (personSpawn = 0; personSpawn < personCount; personSpawn++)
             {
-                spawnPos = transform.position + new Vector3(Random.Range(-xSpread / 2f, xSpread / 2f), transform.position.y, Random.Range(-ySpread / 2f, ySpread / 2f));
+                spawnPos = transform.position + new Vector3(Random.Range(-xSpread / 2f, xSpread / 2f), 0f, Random.Range(-ySpread / 2f, ySpread / 2f));
                 personObj = Instantiate(personPrefab, spawnPos, transform.rotation) as GameObject;
                 personOxygenChar = personObj.GetComponent<OxygenCharacter>();
                 // Age uses the exclusive int range too: minAge 20, maxAge 60 gives 20 to 59.

@@ -15,13 +15,12 @@ public class RigidbodyLite : MonoBehaviour {
 	
 	void Update () 
 	{
-		// Velocity is in units per second; while not moving the object is pinned to the world
-		// origin every frame.
+		// Velocity is in units per second; while not moving the object stays where it is.
 		if(moving)
 			qacCharConn.Move(velocity * Time.deltaTime);
 		else
 		{
-			qacTransform.position = Vector3.zero;
+			qacCharConn.Move(Vector3.zero);
 		}
 	}
 }
