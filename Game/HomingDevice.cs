@@ -89,18 +89,18 @@ public class HomingDevice : MonoBehaviour {
 		distance2Closest = 0.0f;
 
 		// Iterate through list of beacons and grab the closest one
-		foreach(SignalBeacon qscd in beaconList)
+		foreach(SignalBeacon beacon in beaconList)
 		{
-			float curDist = Vector3.Distance(qscd.transform.position, qacTransform.position);
+			float curDist = Vector3.Distance(beacon.transform.position, qacTransform.position);
 
 			// Inactive beacons are skipped; closestBeacon and distance2Closest always change
 			// together.
-			if(curDist < distance && qscd.active)
+			if(curDist < distance && beacon.active)
 			{
 				distance = curDist;
 				distance2Closest = distance;
 
-				closestBeacon = qscd;
+				closestBeacon = beacon;
 			}
 		}
 	}

@@ -33,19 +33,19 @@ public class TextMeshPropagateText : MonoBehaviour {
 	/// Copies text and font size to each direct child TextMesh, then recurses so every nested level
 	/// matches its parent.
 	/// </summary>
-	void SyncText(TextMesh scd)
+	void SyncText(TextMesh parentText)
 	{
-		if(scd != null)
+		if(parentText != null)
 		{
-			foreach(Transform t in scd.transform)
+			foreach(Transform t in parentText.transform)
 			{
-				TextMesh qscd = t.GetComponent<TextMesh>();
+				TextMesh childText = t.GetComponent<TextMesh>();
 
-				if(qscd != null)
+				if(childText != null)
 				{
-					qscd.text = scd.text;
-					qscd.fontSize = scd.fontSize;
-					SyncText(qscd);
+					childText.text = parentText.text;
+					childText.fontSize = parentText.fontSize;
+					SyncText(childText);
 				}
 			}
 		}
