@@ -39,10 +39,9 @@ public class OxygenProbe : MonoBehaviour {
 	void Update () 
 	{
 		// Shoot a raycast forward to find an oxygen container in target area
-		Ray ray = new Ray();
-		ray = new Ray(transform.position, qacTransform.forward);
+		Ray ray = new Ray(transform.position, qacTransform.forward);
 
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 
 		// Only colliders in oxygenContainerMask are hit; the OxygenCharacter is looked up on the
 		// hit collider's root object.

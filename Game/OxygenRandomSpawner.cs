@@ -37,12 +37,11 @@ public class OxygenRandomSpawner : MonoBehaviour {
 		
 		int tankSpawn;
 		Vector3 spawnPos;
-		GameObject tankObj;
 		
 		if(tankPrefab!=null){
 		for(tankSpawn=0;tankSpawn<tankCount;tankSpawn++){
 			spawnPos = transform.position + new Vector3(Random.Range(-xSpread/2f, xSpread/2f), 0f, Random.Range(-ySpread/2f, ySpread/2f));
-			tankObj = Instantiate(tankPrefab, spawnPos, transform.rotation)as GameObject;
+			Instantiate(tankPrefab, spawnPos, transform.rotation);
 			}
 		}
 		

@@ -31,7 +31,6 @@ public class WASDPan : MonoBehaviour {
 
 		if(relativeToCamera)
 		{
-			Vector3 camPos = Camera.mainCamera.transform.position;
 			Quaternion camRot = Camera.mainCamera.transform.rotation;
 			// Keeps only the camera's yaw components so panning follows the camera heading.
 			transform.rotation = new Quaternion(0, camRot.y, 0, camRot.w);
