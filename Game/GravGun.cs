@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
 public class GravGun : MonoBehaviour {
 
 public int power = 300;
