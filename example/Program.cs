@@ -1,4 +1,4 @@
-// The start: does the engine's part for the oxygen game scene. It builds the scene from the game's
+// Does the engine's part for the oxygen game scene. It builds the scene from the game's
 // own classes, as the editor's scene would hold them, plays it on the engine stand-in with scripted
 // keys, and prints what the player sees.
 using System;

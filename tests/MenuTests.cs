@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 12: menus and screens.
+// Menus and screens.
 public class MenuTests : Scene {
 	[Fact]
 	public void LevelButtonClickPlaysItsSoundAndLoadsTheLevel() {

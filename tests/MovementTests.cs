@@ -6,7 +6,7 @@ public class Shot : MonoBehaviour {
 	void SetLastShooter(GameObject by) { shooter = by; }
 }
 
-// Jobs 13 to 20: movement and effects.
+// Movement and effects.
 public class MovementTests : Scene {
 	static Camera MainCamera() {
 		Camera camera = Make<Camera>("camera");

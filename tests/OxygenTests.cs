@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 to 29: the oxygen game and the start.
+// The oxygen game and the example.
 public class OxygenTests : Scene {
 	static AudioSource Sound(Component on) { return on.gameObject.AddComponent<AudioSource>(); }
 
